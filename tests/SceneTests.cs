@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class SceneTests {
+
+	[Fact]
+	public void PseudoShown () {
+		Assert.Equal ("Lucie", new Scene ().pseudo.text);
+	}
+
+	[Fact]
+	public void QuestFetchedAndUnknownQuestChangesNothing () {
+		Scene scene = new Scene ();
+		scene.questChoice.SetQuest ("expert");
+		// "2t0k3n": 1 + 2 + 29 + 0 + 20 + 3 + 23
+		Assert.Equal ("?inter=1&task=0&quete=2&logintoken=t0k3n&checksum=78", scene.data.balisesJSON);
+		scene.questChoice.SetQuest ("débutant");
+		Assert.Equal (2, scene.data.quest);
+		Assert.EndsWith ("checksum=78", scene.data.balisesJSON);
+	}
+
+	[Fact]
+	public void KnownCodeOpensItsPopup () {
+		Scene scene = new Scene ();
+		scene.Scan ("B2");
+		Assert.True (scene.popup.gameObject.activeSelf);
+		Assert.Equal ("Le vieux pont", scene.popupText.text);
+		Assert.False (scene.scanner.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void UnknownCodeShowsErrorUntilEscape () {
+		Scene scene = new Scene ();
+		scene.Scan ("B9");
+		Assert.True (scene.scanner.m_errorPopup.activeSelf);
+		Input.keyDown = "escape";
+		scene.scanner.gameObject.SendMessage ("Update");
+		Input.keyDown = null;
+		Assert.False (scene.scanner.gameObject.activeSelf);
+	}
+
+	[Theory]
+	[InlineData ("trois", "bravo!", "true")]
+	[InlineData ("quatre", "perdu!", "false")]
+	public void AnswerJudgedThenSaved (string answer, string title, string result) {
+		Scene scene = new Scene ();
+		BaliseHandler balise = scene.data.balises [0].GetComponent<BaliseHandler> ();
+		balise.SetupText (true);
+		scene.popup.PlayBalise ();
+		scene.question.inputField.text = answer;
+		scene.question.CheckResult ();
+		Assert.Equal (title, scene.question.OVER_title.text);
+		StringWriter console = new StringWriter ();
+		Console.SetOut (console);
+		scene.questChoice.gameObject.SendMessage ("Start");
+		Assert.Contains ("&balise=B1&result=" + result + "&", console.ToString ());
+		Assert.Null (balise.m_result);
+	}
+
+	[Fact]
+	public void BaliseLostWhenCountdownRunsOut () {
+		Scene scene = new Scene ();
+		scene.chrono.countDown = 0;
+		BaliseHandler balise = scene.data.balises [1].GetComponent<BaliseHandler> ();
+		balise.SetupText (true);
+		scene.popup.PlayBalise ();
+		scene.chrono.gameObject.SendMessage ("Update");
+		Assert.Equal ("false", balise.m_result);
+	}
+}
