@@ -1,4 +1,4 @@
-// Unity's part: builds the scene that the scripts are written for, starts it and plays it.
+// Unity's part: builds the game's scene, starts it and plays it.
 using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,9 +21,6 @@ public class Scene {
 		data.token = "t0k3n";
 		data.QUESTION_bg = Add<Image> ("QUESTION_bg");
 		questChoice = Add<QuestChoiceHandler> ("GAME_MAIN");
-		questChoice.apprentiSprite = new Sprite ();
-		questChoice.initieSprite = new Sprite ();
-		questChoice.expertSprite = new Sprite ();
 		questChoice.GO = Add<Button> ("GO");
 		pseudo = Add<Text> ("pseudo");
 		pseudo.gameObject.AddComponent<PseudoHandler> ();

@@ -16,7 +16,7 @@ public class DataHandler : MonoBehaviour {
 	public Image QUESTION_bg;
 	public GameObject GAME_QUESTION_chrono;
 
-	public string resultUrl = "http://www.game-server.example/core-game/interfaces/gateway.php?inter=1&task=1";
+	public string resultUrl = "https://www.game-server.example/core-game/interfaces/gateway.php?inter=1&task=1";
 
 	void Awake () {
 		instance = this;
@@ -29,7 +29,8 @@ public class DataHandler : MonoBehaviour {
 				continue;
 			WWW www = new WWW (resultUrl + "&quete=" + quest + "&balise=" + balise.m_code + "&result=" + balise.m_result + "&logintoken=" + token);
 			yield return www;
-			balise.m_result = null;
+			if (www.error == null)
+				balise.m_result = null;
 		}
 	}
 }

@@ -19,7 +19,7 @@ public class QR : MonoBehaviour {
 	private bool canThreadRun;
 
 	private bool m_QRNotFound;
-	private bool m_QRFound;
+	private volatile bool m_QRFound;
 	private string m_QRCode;
 
 	public GameObject fond;
@@ -95,6 +95,7 @@ public class QR : MonoBehaviour {
 		}
 		else if(m_QRNotFound)
 		{
+			m_QRNotFound = false;
 			if(!m_errorPopup.activeSelf)
 				m_errorPopup.SetActive(true);
 		}
@@ -128,6 +129,7 @@ public class QR : MonoBehaviour {
 				}
 				Thread.Sleep (200);
 			} catch (Exception) {
+				Thread.Sleep (200);
 			}
 		}
 	}

@@ -15,7 +15,7 @@ public class QuestChoiceHandler : MonoBehaviour {
 
 	private static Dictionary<string,int> ab;
 
-	public string questUrl = "http://www.game-server.example/core-game/interfaces/gateway.php?inter=1&task=0";
+	public string questUrl = "https://www.game-server.example/core-game/interfaces/gateway.php?inter=1&task=0";
 
 	// Use this for initialization
 	void Start () {
@@ -53,8 +53,10 @@ public class QuestChoiceHandler : MonoBehaviour {
 		GO.interactable = false;
 
 		yield return www;
-		DataHandler.instance.balisesJSON = www.text;
-		GO.interactable = true;
+		if (www.error == null) {
+			DataHandler.instance.balisesJSON = www.text;
+			GO.interactable = true;
+		}
 	}
 
 	private string GetChecksum(string quest, string logintoken) {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine, and through WWW for the game's server: only what the scripts and example/ use.
+// Stand-in for the Unity engine and, through WWW, the game's server.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -91,7 +91,8 @@ namespace UnityEngine
 
 	public class WWW
 	{
-		public string text;
+		public static string failure;
+		public string text, error = failure;
 
 		public WWW (string url) {
 			Debug.Log ("WWW " + url);

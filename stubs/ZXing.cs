@@ -1,4 +1,4 @@
-// Stand-in for ZXing.Net's Unity build, which no registry serves: reads Unity's Color32 frames through ZXing.Net.
+// Stand-in for ZXing.Net's Unity build: reads Unity's Color32 frames through ZXing.Net.
 using UnityEngine;
 
 namespace ZXing

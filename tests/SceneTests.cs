@@ -14,10 +14,12 @@ public class SceneTests {
 	public void QuestFetchedAndUnknownQuestChangesNothing () {
 		Scene scene = new Scene ();
 		scene.questChoice.SetQuest ("expert");
-		// "2t0k3n": 1 + 2 + 29 + 0 + 20 + 3 + 23
 		Assert.Equal ("?inter=1&task=0&quete=2&logintoken=t0k3n&checksum=78", scene.data.balisesJSON);
 		scene.questChoice.SetQuest ("débutant");
 		Assert.Equal (2, scene.data.quest);
+		WWW.failure = "timeout";
+		scene.questChoice.SetQuest ("initié");
+		WWW.failure = null;
 		Assert.EndsWith ("checksum=78", scene.data.balisesJSON);
 	}
 
@@ -34,7 +36,11 @@ public class SceneTests {
 	public void UnknownCodeShowsErrorUntilEscape () {
 		Scene scene = new Scene ();
 		scene.Scan ("B9");
-		Assert.True (scene.scanner.m_errorPopup.activeSelf);
+		GameObject error = scene.scanner.m_errorPopup;
+		Assert.True (error.activeSelf);
+		error.SetActive (false);
+		scene.scanner.gameObject.SendMessage ("Update");
+		Assert.False (error.activeSelf);
 		Input.keyDown = "escape";
 		scene.scanner.gameObject.SendMessage ("Update");
 		Input.keyDown = null;
@@ -52,10 +58,13 @@ public class SceneTests {
 		scene.question.inputField.text = answer;
 		scene.question.CheckResult ();
 		Assert.Equal (title, scene.question.OVER_title.text);
+		WWW.failure = "timeout";
+		scene.questChoice.gameObject.SendMessage ("Start");
+		WWW.failure = null;
 		StringWriter console = new StringWriter ();
 		Console.SetOut (console);
 		scene.questChoice.gameObject.SendMessage ("Start");
-		Assert.Contains ("&balise=B1&result=" + result + "&", console.ToString ());
+		Assert.Matches ("WWW https:.*&balise=B1&result=" + result + "&", console.ToString ());
 		Assert.Null (balise.m_result);
 	}
 
