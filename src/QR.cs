@@ -121,9 +121,8 @@ public class QR : MonoBehaviour {
 				if (m_Capture != null) {
 					var result = m_Reader.Decode (m_Capture, m_CamWidth, m_CamHeight);
 					if (result != null) {
-						string textResult = result.Text;
 						Debug.Log ("QR found " + result.Text);
-						CompareQR (textResult);
+						CompareQR (result.Text);
 						m_Capture = null;
 					}
 				}
@@ -138,8 +137,7 @@ public class QR : MonoBehaviour {
 		for (int i = 0; i < baliseCodes.Length; i++) {
 			if (baliseCodes [i] == null)
 				break;
-			string currentCode = baliseCodes [i];
-			if (currentCode == code) {
+			if (baliseCodes [i] == code) {
 				
 				Debug.Log ("QR exists!");
 				m_QRCode = code;
